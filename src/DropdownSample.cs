@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+
+public class DropdownSample : MonoBehaviour
+{
+    [SerializeField] private TextMeshProUGUI text;
+    [SerializeField] private TMP_Dropdown dropdownWithoutPlaceholder;
+    [SerializeField] private TMP_Dropdown dropdownWithPlaceholder;
+
+    public void OnButtonClick()
+    {
+        // Only the placeholder dropdown is checked: a value of -1 means nothing is chosen, and the
+        // error text is shown.
+        text.text = dropdownWithPlaceholder.value > -1 ?
+            "Selected values:\n" + dropdownWithoutPlaceholder.value + " - " + dropdownWithPlaceholder.value :
+            "Error: Please make a selection";
+    }
+}
