@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        public virtual string name { get; set; }
         internal virtual bool destroyed { get; set; }
 
         public static bool operator ==(Object a, Object b)
@@ -136,6 +136,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
         internal override bool destroyed { get => gameObject.destroyed; set { } }
 
         internal Component Copy() => (Component)MemberwiseClone();
