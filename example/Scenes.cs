@@ -16,6 +16,9 @@ public static class Scenes
     public static GameObject Player, Sprite, Sword, Hook, Zombie, ZombieSprite, ZombieHitBox;
     public static GameObject Crystal, Spikes, CheckPoint, Hearts, Counter, GameOver, Wall;
     public static PauseMenu Pause;
+    public static AudioManager Audio;
+    public static GameManager Manager;
+    public static GameObject PausePanel;
     static List<GameObject> roots = new List<GameObject>();
 
     /// <summary>Starts from an empty scene, with the scenes built as they load.</summary>
@@ -100,8 +103,8 @@ public static class Scenes
     {
         Add<Camera>(Make("Main Camera", tag: "MainCamera"));
         Add<SimpleDB>(Make("SimpleDB"));
-        Add<AudioManager>(Make("AudioManager"), "sounds", new[] { Sound("Theme", true), Sound("Sword"), Sound("Healing"), Sound("Throw"), Sound("HookHit") });
-        Add<GameManager>(Make("GameManager"));
+        Audio = Add<AudioManager>(Make("AudioManager"), "sounds", new[] { Sound("Theme", true), Sound("Sword"), Sound("Healing"), Sound("Throw"), Sound("HookHit") });
+        Manager = Add<GameManager>(Make("GameManager"));
         if (scene == "Presentation") Add<Presentation>(Make("Title"));
         if (scene == "MainMenu") BuildMainMenu();
         if (scene == "MainGame") BuildMainGame();
@@ -138,8 +141,8 @@ public static class Scenes
         Add<TextMeshProUGUI>(Counter);
         Add<UpdateCrystals>(Counter);
         GameOver = Sleep(Make("GameOver", parent: canvas));
-        GameObject pausePanel = Sleep(Make("PausePanel", parent: canvas)), pauseOptions = Sleep(Make("PauseOptions", parent: canvas));
-        Pause = Add<PauseMenu>(canvas, "pauseMenu", pausePanel, "optionsMenu", pauseOptions);
+        PausePanel = Sleep(Make("PausePanel", parent: canvas));
+        Pause = Add<PauseMenu>(canvas, "pauseMenu", PausePanel, "optionsMenu", Sleep(Make("PauseOptions", parent: canvas)));
 
         Box("Ground", 0, -0.5f, 60, 1, "Ground");
         Wall = Box("Wall", -6, 3, 1, 6, "Wall");
