@@ -86,6 +86,8 @@ public class PlayerTests : GameTest
         Assert.Equal((0, 0, 1), (health.sendHP(), FullHearts(), deaths));
         health.LooseHP(2);
         Assert.Equal((-2, 0, 2), (health.sendHP(), FullHearts(), deaths));
+        health.Heal(10);
+        Assert.Equal((5, 5), (health.sendHP(), FullHearts()));
     }
 
     [Fact]
