@@ -233,6 +233,16 @@ public class PlayerTests : GameTest
         Scenes.Player.transform.position = new Vector3(-5.35f, 3);
         Host.Frame();
         Assert.False(climb.IsClimbing() || Scenes.Hook.activeSelf);
+
+        GameObject ceiling = Scenes.Box("Ceiling", 0, 4, 4, 0.5f, "Ceiling");
+        Scenes.Wake();
+        Scenes.Player.transform.position = new Vector3(0, 1);
+        Scenes.Press(KeyCode.Q);
+        Host.Frame();
+        Scenes.Hook.transform.position = new Vector3(0, 3.8f);
+        Scenes.Touch(Scenes.Hook, ceiling);
+        Host.Frame();
+        Assert.True(Scenes.Hook.GetComponent<WallHook>().IsCeilingHooked() && climb.IsClimbing());
     }
 
     static void HookToWall()
