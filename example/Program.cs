@@ -1,7 +1,6 @@
 // The start: plays one scripted run of the game, frame by frame, doing the host's part (keys,
 // mouse, contacts, animation events, menu clicks), and prints what the game's scripts did.
 using System;
-using System.Linq;
 using Mono.Data.Sqlite;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -45,7 +44,7 @@ Host.Frame();
 Show("checkpoint");
 
 Scenes.Player.transform.position = new Vector3(10, 1);
-for (int i = 0; i < 120 && ZombieState() != "Chase"; i++) Host.Frame();
+for (int i = 0; i < 120 && Scenes.ZombieState() != "Chase"; i++) Host.Frame();
 Show("the zombie sees the player");
 
 Scenes.Player.transform.position = new Vector3(13, 1);
@@ -79,8 +78,6 @@ Show("the pause menu's Quit");
 
 void MoveTo(GameObject target) => Scenes.Player.transform.position = target.transform.position;
 
-string ZombieState() => Scenes.Zombie != null ? Scenes.Zombie.GetComponent<Zombie>().currentState.name : "-";
-
 void Show(string step)
 {
     string scene = SceneManager.GetActiveScene().name;
@@ -88,9 +85,7 @@ void Show(string step)
     Console.Write($"   scene {scene}");
     if (scene == "MainGame")
     {
-        Transform t = Scenes.Hearts.transform;
-        int hearts = Enumerable.Range(0, t.childCount).Count(i => t.GetChild(i).name == "HeartFull(Clone)" && t.GetChild(i).gameObject.activeSelf);
-        Console.Write($", HP {Scenes.Player.GetComponent<Health>().sendHP()}, hearts {hearts}, crystals {Scenes.Counter.GetComponent<TMPro.TextMeshProUGUI>().text}, zombie {ZombieState()}");
+        Console.Write($", HP {Scenes.Player.GetComponent<Health>().sendHP()}, hearts {Scenes.FullHearts()}, crystals {Scenes.Counter.GetComponent<TMPro.TextMeshProUGUI>().text}, zombie {Scenes.ZombieState()}");
     }
     using var connection = new SqliteConnection("URI=file:Progress.db");
     connection.Open();

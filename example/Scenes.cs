@@ -96,6 +96,20 @@ public static class Scenes
         b.SendMessage("OnTriggerEnter2D", a.GetComponent<Collider2D>());
     }
 
+    /// <summary>The full hearts shown on top of the empty ones.</summary>
+    public static int FullHearts()
+    {
+        int shown = 0;
+        for (int i = 0; i < Hearts.transform.childCount; i++)
+        {
+            GameObject heart = Hearts.transform.GetChild(i).gameObject;
+            if (heart.name == "HeartFull(Clone)" && heart.activeSelf) shown++;
+        }
+        return shown;
+    }
+
+    public static string ZombieState() => Zombie != null ? Zombie.GetComponent<Zombie>().currentState.name : "-";
+
     public static Sound Sound(string name, bool loop = false) =>
         new Sound { name = name, clip = new AudioClip(), volume = 0.8f, pitch = 1, loop = loop };
 
@@ -193,7 +207,7 @@ public static class Scenes
         BuildZombie(14, drop.transform, particles);
     }
 
-    static GameObject BuildZombie(float x, Transform drop, ParticleSystem particles)
+    static void BuildZombie(float x, Transform drop, ParticleSystem particles)
     {
         Zombie = Box("Zombie", x, 1, 1, 2, "Enemy", tag: "Enemy");
         Add<Rigidbody2D>(Zombie);
@@ -214,7 +228,6 @@ public static class Scenes
             "groundCheckerL", Make("GroundCheckerL", x - 0.5f, 0.05f, Zombie).transform, "groundCheckerR", Make("GroundCheckerR", x + 0.5f, 0.05f, Zombie).transform,
             "EyesChecker", eyes.transform, "patrolVelocity", 1f, "detectDistance", 5f, "chaseVelocity", 2f, "chaseDistance", 8f, "attackDistance", 1.5f,
             "turnTimer", 1f, "currentState", ZombieStates());
-        return Zombie;
     }
 
     static T Asset<T>() where T : ScriptableObject => ScriptableObject.CreateInstance<T>();

@@ -21,8 +21,8 @@ public class Health : MonoBehaviour
         if (hearts != null)
         {
             hearts.CreateContainers(maxHP);
-            ShowHP();
         }
+        ShowHP();
     }
 
     public void LooseHP(int damage)

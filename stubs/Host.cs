@@ -45,8 +45,8 @@ namespace UnityEngine
 
         static bool Live(MonoBehaviour b) => b.enabled && b.gameObject.activeInHierarchy;
 
-        static IEnumerable<MonoBehaviour> Scripts() =>
-            objects.ToArray().SelectMany(o => o.components.OfType<MonoBehaviour>().ToArray()).ToArray().Where(Live);
+        /// <summary>The scripts as the phase begins; each is checked again as its turn comes.</summary>
+        static MonoBehaviour[] Scripts() => objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
 
         /// <summary>Runs frames: Start for new scripts, FixedUpdate (not while time is frozen), Update,
         /// coroutines, then the destroys asked for during the frame.</summary>

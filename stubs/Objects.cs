@@ -73,11 +73,7 @@ namespace UnityEngine
             if (on && !activeInHierarchy) return;
             foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
             {
-                if (on)
-                {
-                    if (!b.awakened) { b.awakened = true; b.Call("Awake"); }
-                    if (b.enabled && activeInHierarchy) b.Call("OnEnable");
-                }
+                if (on) b.Wake();
                 else if (b.enabled && b.awakened) b.Call("OnDisable");
             }
             foreach (Transform child in transform.children.ToArray())
@@ -89,12 +85,7 @@ namespace UnityEngine
             T c = (T)Activator.CreateInstance(typeof(T));
             c.gameObject = this;
             components.Add(c);
-            if (c is MonoBehaviour b && activeInHierarchy)
-            {
-                b.awakened = true;
-                b.Call("Awake");
-                if (b.enabled) b.Call("OnEnable");
-            }
+            if (c is MonoBehaviour b && activeInHierarchy) b.Wake();
             return c;
         }
 
@@ -177,6 +168,13 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awakened, started;
+
+        /// <summary>Awake the first time its object is active, then OnEnable while enabled.</summary>
+        internal void Wake()
+        {
+            if (!awakened) { awakened = true; Call("Awake"); }
+            if (enabled && gameObject.activeInHierarchy) Call("OnEnable");
+        }
 
         internal void Call(string methodName) =>
             Host.Method(GetType(), methodName, false)?.Invoke(this, System.Reflection.BindingFlags.DoNotWrapExceptions, null, null, null);

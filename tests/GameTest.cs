@@ -28,16 +28,6 @@ public abstract class GameTest
     protected static Rigidbody2D Body(GameObject o) => o.GetComponent<Rigidbody2D>();
     protected static AudioSource Sound(string name) => System.Array.Find(AudioManager.AudioInstance.sounds, s => s.name == name).source;
     protected static string Scene => SceneManager.GetActiveScene().name;
-    protected static string ZombieState => Scenes.Zombie.GetComponent<Zombie>().currentState.name;
-
-    protected static int FullHearts()
-    {
-        int shown = 0;
-        for (int i = 0; i < Scenes.Hearts.transform.childCount; i++)
-        {
-            GameObject heart = Scenes.Hearts.transform.GetChild(i).gameObject;
-            if (heart.name == "HeartFull(Clone)" && heart.activeSelf) shown++;
-        }
-        return shown;
-    }
+    protected static string ZombieState => Scenes.ZombieState();
+    protected static int FullHearts() => Scenes.FullHearts();
 }
