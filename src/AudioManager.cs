@@ -47,7 +47,7 @@ public class AudioManager : MonoBehaviour
 
 	void Start()
 	{
-		if (_audioInstance == null)
+		if (_audioInstance == null || _audioInstance == this)
 		{
 			DontDestroyOnLoad(this.gameObject);
 			_audioInstance = this;

@@ -102,7 +102,7 @@ public class Climb : MonoBehaviour
     }
     /// <summary>
     /// Enters climb on the same rules as FixedUpdate, otherwise leaves it unless ground is on the
-    /// left.
+    /// left of a living player.
     /// </summary>
     void ClimbMode()
     {
@@ -135,7 +135,7 @@ public class Climb : MonoBehaviour
         }
 
         //Disables climb mode and removes the hook
-        if (climbing && !Physics2D.Raycast(wallChecker.position, -Vector2.right, wallCheckDistance, groundMask))
+        if (climbing && (!Physics2D.Raycast(wallChecker.position, -Vector2.right, wallCheckDistance, groundMask) || _dh.isDead()))
         {
             climbing = false;
             _anim.SetBool("Climbing", false);

@@ -36,8 +36,12 @@ public class Options : MonoBehaviour
         volumeSlider.onValueChanged.AddListener(val => SaveVolume());
         volumeMute.onValueChanged.AddListener(val => SaveMuted());
 
-        // Applies the stored volume at startup, before the slider is ever moved.
+        // Applies the stored volume and mute at startup, before the slider or toggle is ever moved.
         AudioManager.AudioInstance.Volume(volumeSlider.value);
+        if (sound)
+        {
+            AudioManager.AudioInstance.Mute(true);
+        }
 
         // Start runs first so listeners and saved values are set up, then the menu hides until
         // opened.

@@ -6,8 +6,11 @@ public class Pickable : MonoBehaviour
     [SerializeField] int amount;
     void OnTriggerEnter2D(Collider2D other)
     {
-        // Assumes every collider entering has an Inventory; others throw NullReferenceException.
-        other.gameObject.GetComponent<Inventory>().AddItem(pickUpType, amount);
-        Destroy(this.gameObject);
+        // Only a collider with an Inventory picks it up; others leave it in place.
+        if(other.gameObject.GetComponent<Inventory>() != null)
+        {
+            other.gameObject.GetComponent<Inventory>().AddItem(pickUpType, amount);
+            Destroy(this.gameObject);
+        }
     }
 }

@@ -36,9 +36,9 @@ public class SimpleDB : MonoBehaviour
 
     void Start()
     {
-        // The first instance survives scene loads. A copy in a reloaded scene destroys its own
-        // GameObject.
-        if (_DBinstance == null)
+        // The first instance survives scene loads, also when the getter found it before this Start.
+        // A copy in a reloaded scene destroys its own GameObject.
+        if (_DBinstance == null || _DBinstance == this)
         {
             DontDestroyOnLoad(this.gameObject);
             _DBinstance = this;
@@ -66,7 +66,7 @@ public class SimpleDB : MonoBehaviour
             using (var command = connection.CreateCommand())
             {
                 command.CommandText = "  SELECT COUNT(*) FROM player";
-                IDataReader reader = command.ExecuteReader();
+                using IDataReader reader = command.ExecuteReader();
                 while (reader.Read())
                 {
                     // Any count other than 1 adds a row. A count of 0 becomes 1, but a count of 2
@@ -152,7 +152,7 @@ public class SimpleDB : MonoBehaviour
             using (var command = connection.CreateCommand())
             {
                 command.CommandText = "  SELECT * FROM player";
-                IDataReader reader = command.ExecuteReader();
+                using IDataReader reader = command.ExecuteReader();
                 while (reader.Read())
                 {
                     // Positions follow the CREATE TABLE order: 0 ID, 1 checkpoint, 2 health, 3

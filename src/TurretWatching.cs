@@ -69,6 +69,8 @@ public class TurretWatching : MonoBehaviour
             charging = false;
             _anim.SetBool("Charging", false);
             DetectedPlayer = false;
+            // Ends the targeting loop, so a quick return starts the only one.
+            StopAllCoroutines();
             // Destroying the first piece also removes the rest, since each later piece is parented
             // under the one before it.
             if (pastShot != null)

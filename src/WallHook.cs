@@ -141,7 +141,7 @@ public class WallHook : MonoBehaviour
         {
             // Children tagged Object are detached first so they are not deactivated along with the
             // hook.
-            for (int i = 0; i < this.transform.childCount; i++)
+            for (int i = this.transform.childCount - 1; i >= 0; i--)
             {
                 Transform child = this.transform.GetChild(i);
                 if (child.tag == "Object")

@@ -187,6 +187,8 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(IEnumerator routine) => Host.routines.RemoveAll(r => r.body == routine);
+
+        public void StopAllCoroutines() => Host.routines.RemoveAll(r => r.owner == this);
     }
 
     public class ScriptableObject : Object
