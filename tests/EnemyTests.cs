@@ -93,9 +93,15 @@ public class EnemyTests : GameTest
         NewGame();
         var (turret, sprite) = Turret();
         Assert.Equal(1, Fire(turret, sprite), 3);
+        Host.Frame(25);
         turret.SendMessage("OnTriggerExit2D", Scenes.Player.GetComponent<Collider2D>());
         Host.Frame();
         Assert.Null(Object.FindObjectOfType<DealDamage>());
+        Fire(turret, sprite);
+        Host.Frame(30);
+        Assert.False(Anim(sprite).GetBool("Charging"));
+        turret.SendMessage("OnTriggerExit2D", Scenes.Player.GetComponent<Collider2D>());
+        Host.Frame();
 
         Scenes.Box("Wall", 3.5f, 1, 1, 2, "Wall");
         Scenes.Wake();

@@ -67,6 +67,7 @@ public class MenuTests : GameTest
         Assert.True(options.volumeMute.isOn);
         Assert.Equal(0.5f, options.volumeSlider.value);
         Assert.All(sounds, s => Assert.Equal(0.4f, s.source.volume, 3));
+        Assert.All(sounds, s => Assert.True(s.source.mute));
 
         options.volumeSlider.value = 0.25f;
         options.volumeMute.isOn = false;
@@ -81,8 +82,8 @@ public class MenuTests : GameTest
     public void OneAudioManagerPlaysSoundsByName()
     {
         SceneManager.LoadScene("MainMenu");
-        Host.Frame();
         AudioManager first = AudioManager.AudioInstance;
+        Host.Frame();
         SceneManager.LoadScene("MainGame");
         Host.Frame(2);
         Assert.True(Scenes.Audio == null && first != null);
@@ -99,8 +100,9 @@ public class MenuTests : GameTest
     public void ProgressIsSeededOnceThenOverwrittenAndLoaded()
     {
         SceneManager.LoadScene("MainMenu");
-        Host.Frame();
         SimpleDB db = SimpleDB.DBinstance;
+        Host.Frame();
+        Assert.True(db != null);
         db.CreateDB(7, 7, 7);
         db.LoadGame();
         Assert.Equal((0, 5, 0), (db.currentCheckpoint, db.currentHP, db.currentCrystals));

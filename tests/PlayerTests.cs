@@ -120,6 +120,7 @@ public class PlayerTests : GameTest
         Host.Frame();
         var counter = Scenes.Counter.GetComponent<TMPro.TextMeshProUGUI>();
         Assert.Equal("3", counter.text);
+        Scenes.Crystal.SendMessage("OnTriggerEnter2D", Scenes.Zombie.GetComponent<Collider2D>());
         Scenes.Touch(Scenes.Player, Scenes.Crystal);
         Scenes.Player.GetComponent<Inventory>().AddItem("gem", 1);
         Host.Frame();
