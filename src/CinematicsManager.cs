@@ -145,10 +145,10 @@ public class CinematicsManager : MonoBehaviour
                 }
                 // dialogIndex indexes dialogsData and character indexes dialogCharacters.
                 // Out-of-range values throw here every frame.
-                int charactedId = dialogsData[dialogIndex].character;
+                int characterId = dialogsData[dialogIndex].character;
                 string text = dialogsData[dialogIndex].text;
 
-                dialogCharacters[charactedId].gameObject.SetActive(true);
+                dialogCharacters[characterId].gameObject.SetActive(true);
 
                 dialogTextC.text = text;
 

@@ -20,10 +20,10 @@ public class DetecPlayer : MonoBehaviour
     {
         // Casts along PlayerChecker's local right, so the ray follows a 180° Y turn. On a miss,
         // player becomes null.
-        RaycastHit2D Player = Physics2D.Raycast(PlayerChecker.position, PlayerChecker.right, detectDistance, playerMask);
-        player = Player.transform;
+        RaycastHit2D hit = Physics2D.Raycast(PlayerChecker.position, PlayerChecker.right, detectDistance, playerMask);
+        player = hit.transform;
         // A RaycastHit2D counts as true only when a collider was hit.
-        if (Player)
+        if (hit)
         {
             playerDetected = true;
         }

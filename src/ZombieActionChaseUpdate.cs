@@ -9,9 +9,9 @@ public class ZombieActionChaseUpdate : Action
         var zombie = (Zombie)controller;
         // Both ground rays, 0.1 units below each checker, must hit. If either side is over a gap,
         // the zombie stops instead of walking off.
-        bool check = Physics2D.Raycast(zombie.groundCheckerL.position, -zombie.groundCheckerL.up, 0.1f, zombie.groundMask);
-        bool check2 = Physics2D.Raycast(zombie.groundCheckerR.position, -zombie.groundCheckerR.up, 0.1f, zombie.groundMask);
-        if (check2 == false || check == false)
+        bool groundLeft = Physics2D.Raycast(zombie.groundCheckerL.position, -zombie.groundCheckerL.up, 0.1f, zombie.groundMask);
+        bool groundRight = Physics2D.Raycast(zombie.groundCheckerR.position, -zombie.groundCheckerR.up, 0.1f, zombie.groundMask);
+        if (groundRight == false || groundLeft == false)
         {
             zombie._rb.velocity = new Vector2(0, 0);
         }

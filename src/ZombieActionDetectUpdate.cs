@@ -9,9 +9,9 @@ public class ZombieActionDetectUpdate : Action
         var zombie = (Zombie)controller;
         // Ray along EyesChecker's right, which flips with the 180° turn. A miss sets player to
         // null and playerDetected to false.
-        RaycastHit2D player = Physics2D.Raycast(zombie.EyesChecker.position, zombie.EyesChecker.right, zombie.detectDistance, zombie.playerMask);
-        zombie.player = player.transform;
-        if (player)
+        RaycastHit2D hit = Physics2D.Raycast(zombie.EyesChecker.position, zombie.EyesChecker.right, zombie.detectDistance, zombie.playerMask);
+        zombie.player = hit.transform;
+        if (hit)
         {
             zombie.playerDetected = true;
         } else
