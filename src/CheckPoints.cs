@@ -17,10 +17,8 @@ public class CheckPoints : MonoBehaviour
     /// </summary>
     void OnTriggerEnter2D(Collider2D other)
     {
-        int HP;
-        HP = _SaL.SaveHP();
-        int Crystals;
-        Crystals = _SaL.SaveCrystals();
+        int HP = _SaL.SaveHP();
+        int Crystals = _SaL.SaveCrystals();
         SimpleDB.DBinstance.SaveCheckPoint(checkPointID, HP, Crystals);
     }
 }
